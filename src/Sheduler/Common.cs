@@ -53,10 +53,10 @@ namespace Sheduler
 
 		public string FormatLength2(string miliseconds){
 			
-			// Hours wrap at a full day, so 90000000 ms (25 hours) shows as "01:00:00".
+			// Whole hours are kept, so 90000000 ms (25 hours) shows as "25:00:00".
 			var t = TimeSpan.FromMilliseconds(Convert.ToDouble(miliseconds));
 
-			string timestr = t.Hours.ToString() + ':' +  t.Minutes + ':' + t.Seconds;
+			string timestr = ((int)t.TotalHours).ToString() + ':' +  t.Minutes + ':' + t.Seconds;
 			
 			
 			string[] timearr = timestr.Split(new char[]{':'});
@@ -90,11 +90,7 @@ namespace Sheduler
 				return "Today " + dt.ToShortTimeString();
 			}
 
-			TimeSpan span = DateTime.Now.Subtract(dt);
-			
-			// Span.Days counts whole 24-hour periods, so a time late yesterday that is under a day
-			// old can fall through to the full date.
-			if (span.Days == 1) {
+			if (dt.ToShortDateString() == DateTime.Now.AddDays(-1).ToShortDateString()) {
 				return "Yesterday " + dt.ToShortTimeString();
 			}
 			

@@ -18,7 +18,7 @@ public class StartTests
 		Database db = new Database();
 		db.DoInsert("INSERT INTO songs (artist, title, filename, length, year, genre, album) VALUES ('Start Test', 'First Song', '/music/first.mp3', 215000, 2019, 'Pop', 'Dawn')");
 		long firstId = db.LastRowId;
-		db.DoInsert("INSERT INTO songs (artist, title, filename, length) VALUES ('', 'No Artist', '/music/jingle_04.mp3', 12000)");
+		db.DoInsert("INSERT INTO songs (artist, title, filename, length) VALUES ('', 'No Artist', '/music/start_test.mp3', 12000)");
 		long secondId = db.LastRowId;
 		try {
 			using (MainForm form = new MainForm()) {
@@ -32,7 +32,7 @@ public class StartTests
 				SongListItem first = null, second = null;
 				foreach (SongListItem item in list.Items) {
 					if (item.Text == "Start Test - First Song") first = item;
-					if (item.Text == "[T] jingle_04") second = item;
+					if (item.Text == "[T] start_test") second = item;
 				}
 				Assert.Equal("00:03:35", first.SubItems[1].Text);
 				Assert.Equal("00:00:12", second.SubItems[1].Text);

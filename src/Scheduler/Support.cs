@@ -17,12 +17,19 @@ namespace Scheduler
                 WebClient wc = new WebClient();
                 wc.Encoding = System.Text.Encoding.UTF8;
 
-                System.IO.Stream response = wc.OpenRead(updateUrl);
-                System.IO.StreamReader reader = new System.IO.StreamReader(response);
-
-                string newVer = reader.ReadToEnd();
-
-                wc.Dispose();
+                string newVer;
+                try
+                {
+                    using (System.IO.Stream response = wc.OpenRead(updateUrl))
+                    using (System.IO.StreamReader reader = new System.IO.StreamReader(response))
+                    {
+                        newVer = reader.ReadToEnd();
+                    }
+                }
+                finally
+                {
+                    wc.Dispose();
+                }
 
                 // An empty reply ends the check silently, even when ShowAnyInfo is true.
                 if (newVer == "") return;

@@ -13,8 +13,8 @@ public class Toast
     {
         tmrNotify.Interval = 40000;
 
-        tmrNotify.Tick += (param0, param1) => Close();
-        lblNotify.Click += (param0, param1) => Close();
+        tmrNotify.Tick += (sender, e) => Close();
+        lblNotify.Click += (sender, e) => Close();
 
         frmNotify.SuspendLayout();
         frmNotify.Visible = false;
@@ -29,7 +29,7 @@ public class Toast
         frmNotify.FormBorderStyle = FormBorderStyle.None;
         frmNotify.Controls.Add(lblNotify);
 
-        frmNotify.Click += (param0, param1) => frmNotify.Hide();
+        frmNotify.Click += (sender, e) => frmNotify.Hide();
 
         lblNotify.TextAlign = ContentAlignment.MiddleCenter;
         lblNotify.Font = new Font("", 10, FontStyle.Regular);

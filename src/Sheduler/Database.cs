@@ -28,7 +28,7 @@ namespace Sheduler
 
 		public void CloseConnection()
 		{
-			if ((Connection != null)) {
+			if (Connection != null) {
 				if (Connection.State == ConnectionState.Open) {
 					Connection.Close();
 				}
@@ -91,8 +91,8 @@ namespace Sheduler
 			cmd.CommandText = Sql;
 			
 			// Parameters are moved onto the new command one by one before preparing.
-			foreach (MySqlParameter GetMySqlParameter in Params) {
-				cmd.Parameters.Add(GetMySqlParameter);
+			foreach (MySqlParameter parameter in Params) {
+				cmd.Parameters.Add(parameter);
 			}
 
 			cmd.Prepare();
@@ -134,7 +134,7 @@ namespace Sheduler
 		/// </summary>
 		~Database()
 		{
-			if ((Connection != null)) {
+			if (Connection != null) {
 				Connection.Dispose();
 			}
 		}

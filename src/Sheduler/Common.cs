@@ -18,20 +18,19 @@ namespace Sheduler
 			foreach (byte b in bytes) {
 				s.Append(b.ToString("x2").ToLower());
 			}
-			string result = s.ToString();
-			return result;
+			return s.ToString();
 		}
 
-		public string ToolTipCreator(DataRow dt)
+		public string ToolTipCreator(DataRow row)
 		{
 			string rtn = "";
 			
-			rtn += "Count played: " + dt["count_played"];
-			rtn += Environment.NewLine + "Last played: " + FormatDateTimeForPreview(dt["last_played"].ToString());
-			rtn += Environment.NewLine + "Imported: " + FormatDateTimeForPreview(dt["imported"].ToString());
-			rtn += Environment.NewLine + "Year: " + dt["year"];
-			rtn += Environment.NewLine + "Genre: " + dt["genre"];
-			rtn += Environment.NewLine + "Album: " + dt["album"];
+			rtn += "Count played: " + row["count_played"];
+			rtn += Environment.NewLine + "Last played: " + FormatDateTimeForPreview(row["last_played"].ToString());
+			rtn += Environment.NewLine + "Imported: " + FormatDateTimeForPreview(row["imported"].ToString());
+			rtn += Environment.NewLine + "Year: " + row["year"];
+			rtn += Environment.NewLine + "Genre: " + row["genre"];
+			rtn += Environment.NewLine + "Album: " + row["album"];
 			
 			return rtn;
 		}

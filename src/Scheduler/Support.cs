@@ -18,17 +18,11 @@ namespace Scheduler
                 wc.Encoding = System.Text.Encoding.UTF8;
 
                 string newVer;
-                try
+                using (wc)
+                using (System.IO.Stream response = wc.OpenRead(updateUrl))
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(response))
                 {
-                    using (System.IO.Stream response = wc.OpenRead(updateUrl))
-                    using (System.IO.StreamReader reader = new System.IO.StreamReader(response))
-                    {
-                        newVer = reader.ReadToEnd();
-                    }
-                }
-                finally
-                {
-                    wc.Dispose();
+                    newVer = reader.ReadToEnd();
                 }
 
                 // An empty reply ends the check silently, even when ShowAnyInfo is true.
